@@ -52,7 +52,7 @@ public class Peark : MonoBehaviour
                 Select.GetComponentInChildren<TextMeshProUGUI>().text = "Buy";
                 Select.GetComponent<Image>().color = Color.yellow;
             }
-            else if (PlayerPrefs.GetInt("GlobalNumberPerks") == numberPearks && PlayerPrefs.GetInt(nameText.GetComponent<TextMeshProUGUI>().text) == 1)
+            else if (PlayerPrefs.GetInt("GlobalNumberPerks") >= numberPearks && PlayerPrefs.GetInt(nameText.GetComponent<TextMeshProUGUI>().text) == 1)
             {
                 Select.GetComponentInChildren<TextMeshProUGUI>().text = "Select";
                 Select.SetActive(true);

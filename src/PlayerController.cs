@@ -393,7 +393,7 @@ public class PlayerController : MonoBehaviour
             // falls below 1.
             GameObject.Find("HealthProgress").GetComponent<Image>().fillAmount = health / 1f;
         }
-        if (other.gameObject.name == "Сoin(Clone)")
+        if (other.gameObject.name == "Coin(Clone)")
         {
             GameObject.Find("AudioBox").GetComponent<AudioBox>().PlaySound(0);
             AddCoin();

@@ -6,7 +6,7 @@ public class PlayerSetup : NetworkBehaviour
     public Behaviour[] offComponet;
 
     /// <summary>
-    /// Every physics step, the listed behaviours are re-enabled on players that are not local.
+    /// Every physics step, the listed behaviours are turned off on players that are not local.
     /// </summary>
     void FixedUpdate()
     {
@@ -14,7 +14,7 @@ public class PlayerSetup : NetworkBehaviour
         {
             for (int i = 0; i < offComponet.Length; i++)
             {
-                offComponet[i].enabled = true;
+                offComponet[i].enabled = false;
             }
         }
     }
