@@ -41,7 +41,7 @@ public static class Program
         SceneManager.builders[2] = TwoPlayers;
         GameObject destroy = Prefab("Destroy");
         destroy.tag = "Destro";
-        Blocky(destroy);
+        RandomlyColored(destroy);
         Prefab("BoostPlatform");
         foreach (string pickup in new[] { "Gem", "Coin", "PlusTrophy", "MinusTrophy", "Time", "Fly", "Speed", "Jump", "Platform", "Enemy" })
         {
@@ -77,10 +77,9 @@ public static class Program
         return text;
     }
 
-    static void Blocky(GameObject block)
+    static void RandomlyColored(GameObject block)
     {
         block.AddComponent<Renderer>().material = new Material { name = "Block" };
-        block.AddComponent<Collider>();
         RandomColor random = block.AddComponent<RandomColor>();
         random.color = colors;
         random.name = colorNames;
@@ -189,7 +188,8 @@ public static class Program
         {
             GameObject block = new GameObject("Block");
             block.transform.position = new Vector3(i % 3, 0, i / 3);
-            Blocky(block);
+            block.AddComponent<Collider>();
+            RandomlyColored(block);
         }
         GameObject floor = new GameObject("Floor");
         floor.tag = "Respawn";
@@ -272,8 +272,8 @@ public static class Program
                     Find("Fixed Joystick").GetComponent<Joystick>().Drag(Number(word[1]), Number(word[2]));
                     break;
                 case "keys":
-                    Input.axes["Horizontal"] = Number(word[1]);
-                    Input.axes["Vertical"] = Number(word[2]);
+                    Input.axes["Horizontal"] = Math.Sign(Number(word[1]));
+                    Input.axes["Vertical"] = Math.Sign(Number(word[2]));
                     break;
                 case "spawn":
                     GameObject prefab = prefabs.GetValueOrDefault(word[1]) ?? throw new ArgumentException("no prefab " + word[1]);
