@@ -264,7 +264,7 @@ namespace UnityEngine
 
         static void Send(string message)
         {
-            foreach (MonoBehaviour script in Scripts().Where(s => s.enabled).ToArray())
+            foreach (MonoBehaviour script in Scripts().ToArray())
             {
                 if (scene.Contains(script.gameObject) && script.gameObject.activeSelf && script.enabled)
                 {
@@ -276,12 +276,12 @@ namespace UnityEngine
         public static void Frame()
         {
             Settle();
-            for (fixedTime += frame * Time.timeScale; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
+            double step = frame * Time.timeScale;
+            for (fixedTime += step; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
             {
                 Send("FixedUpdate");
             }
             Send("Update");
-            double step = frame * Time.timeScale;
             foreach (Animation animation in scene.SelectMany(go => go.components).OfType<Animation>())
             {
                 animation.left -= step;
