@@ -283,9 +283,10 @@ public static class Program
                 case "enter":
                     GameObject a = Find(word[1]);
                     GameObject b = Find(word[2]);
-                    string message = word[0] == "touch" ? "OnCollisionEnter" : "OnTriggerStay";
-                    a.SendMessage(message, word[0] == "touch" ? new Collision(b) : b.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
-                    b.SendMessage(message, word[0] == "touch" ? new Collision(a) : a.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+                    bool touch = word[0] == "touch";
+                    string message = touch ? "OnCollisionEnter" : "OnTriggerStay";
+                    a.SendMessage(message, touch ? new Collision(b) : b.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+                    b.SendMessage(message, touch ? new Collision(a) : a.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
                     break;
                 case "wait":
                     Engine.Wait(Number(word[1]));
