@@ -24,6 +24,6 @@ public class MultiplayerController : MonoBehaviour
         // Normalizing keeps diagonals at speed 5 rather than about 7.07; zero input stays zero.
         Vector3 velositi = (moveHorizontal + moveVertucal).normalized * speed;
 
-        rb.MovePosition(rb.position + velositi * Time.fixedDeltaTime);
+        rb.MovePosition(rb.position + velositi * Time.deltaTime);
     } 
 }

@@ -648,7 +648,7 @@ public class PlayerController : MonoBehaviour
     {
         GameObject.Find("AudioBox").GetComponent<AudioBox>().PlaySound(12);
 
-        Time.timeScale *= 1.5f;
+        Time.timeScale *= 2;
 
         if (countTime == 0 && TimeBoost.GetComponent<Animation>().isPlaying == false)
         {

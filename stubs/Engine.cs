@@ -277,6 +277,7 @@ namespace UnityEngine
         {
             Settle();
             double step = frame * Time.timeScale;
+            Time.deltaTime = (float)step;
             for (fixedTime += step; fixedTime >= Time.fixedDeltaTime - 1e-6; fixedTime -= Time.fixedDeltaTime)
             {
                 Send("FixedUpdate");

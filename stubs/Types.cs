@@ -221,6 +221,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
+        public static float deltaTime;
     }
 
     public static class Input

@@ -138,7 +138,7 @@ public class JobTests
         Assert.False(Obj("JumpBoost").activeSelf);
         Assert.Equal(6, body.position.x, 2);
         Run("wait 21");
-        Assert.Equal(0.75f, Time.timeScale);
+        Assert.Equal(1, Time.timeScale);
         Assert.True(body.useGravity);
         Assert.DoesNotContain(new[] { "TimeBoost", "FlyBoost", "PlatformBoost", "SpeedBoost" }, name => Obj(name).activeSelf);
     }
@@ -263,6 +263,9 @@ public class JobTests
         Assert.Equal(3.54, Obj("Player1").transform.position.z, 2);
         Assert.Equal(new Vector3(6, 1, 0), Obj("Player2").transform.position);
         Assert.False(Get<MultiplayerController>("Player2").enabled);
+        Time.timeScale = 0.5f;
+        Run("keys 1 0", "wait 1");
+        Assert.Equal(9.04, Obj("Player1").transform.position.x, 2);
     }
 
     [Fact]
