@@ -19,11 +19,11 @@ public class MultiplayerController : MonoBehaviour
         zMov = Input.GetAxisRaw("Vertical");
 
         Vector3 moveHorizontal = transform.right * xMov;
-        Vector3 moveVertucal = transform.forward * zMov;
+        Vector3 moveVertical = transform.forward * zMov;
 
         // Normalizing keeps diagonals at speed 5 rather than about 7.07; zero input stays zero.
-        Vector3 velositi = (moveHorizontal + moveVertucal).normalized * speed;
+        Vector3 velocity = (moveHorizontal + moveVertical).normalized * speed;
 
-        rb.MovePosition(rb.position + velositi * Time.deltaTime);
+        rb.MovePosition(rb.position + velocity * Time.deltaTime);
     } 
 }
