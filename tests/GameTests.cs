@@ -10,9 +10,9 @@ using Xunit;
 /// <summary>
 /// Each test loads the start's own scenes and plays them through its commands, as a player types them.
 /// </summary>
-public class JobTests
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         PlayerPrefs.DeleteAll();
         Local.reported.Clear();
